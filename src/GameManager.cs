@@ -36,6 +36,7 @@ public class GameManager : MonoBehaviour
        // Checked every frame, so the win canvas is activated each frame once all transformers
        // qualify.
        PlayerWin();   
+       GreenEnergyGone();
     }
 
     /// <summary>

@@ -37,13 +37,11 @@ public class Transformer : MonoBehaviour
     void Start()
     {
         currentBlueEnergy = blueStartingEnergy;
-        blueEnergySlider.value = currentBlueEnergy;
-        // Value is set before maxValue here, so a start above the slider's default maximum gets
-        // clamped.
         blueEnergySlider.maxValue = maxBlueEnergy;
+        blueEnergySlider.value = currentBlueEnergy;
 
-        greenEnergySlider.value = maxGreenEnergy;
         greenEnergySlider.maxValue = maxGreenEnergy;
+        greenEnergySlider.value = maxGreenEnergy;
     }
 
     // Update is called once per frame

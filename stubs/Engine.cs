@@ -92,16 +92,16 @@ namespace UnityEngine
                     Step(r.owner, r.routine);
                 }
             }
+            if (nextScene >= 0)
+            {
+                Load(nextScene);
+            }
             doomed.ForEach(o =>
             {
                 objects.Remove(o);
                 Kill(o);
             });
             doomed.Clear();
-            if (nextScene >= 0)
-            {
-                Load(nextScene);
-            }
         }
 
         static void Physics()

@@ -87,7 +87,8 @@ public static class Program
         foreach (var m in Engine.All<GameManager>())
         {
             status += string.Concat(m.transformers.Select((t, i) => $" | T{i + 1} blue {Bar(t.blueEnergySlider)} green {Bar(t.greenEnergySlider)} {t.currentSprite.sprite?.name}"));
-            status += $" | enemies {Engine.All<EnemyAI>().Count} EnemyAI, {Engine.All<SuckerAI>().Count} SuckerAI, spawnTime {m.enemySpawner.spawnTime}";
+            var enemies = Engine.All<MonoBehaviour>().Where(b => b is EnemyAI || b is SuckerAI);
+            status += $" | enemies:{string.Concat(enemies.Select(e => $" {e.GetType().Name} ({e.transform.position.x:0.0}, {e.transform.position.y:0.0})"))} | spawnTime {m.enemySpawner.spawnTime}";
         }
         status += $" | on: {string.Join(", ", Scenes.Panels.Where(p => p != null && p.activeSelf).Select(p => p.name))}";
         status += $" | sounds: {string.Join(", ", Engine.Played.GroupBy(s => s).Select(g => g.Key + (g.Count() > 1 ? $" x{g.Count()}" : "")))}";

@@ -1,6 +1,7 @@
 // The start: does the host's part. It opens the main menu, plays the lines typed on standard input
 // (KEY... SECONDS, wait SECONDS, click METHOD, hover METHOD) and prints what happens after each.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -42,7 +43,7 @@ public static class Program
         {
             return $"can't read \"{line}\": type KEY... SECONDS, wait SECONDS, click METHOD or hover METHOD";
         }
-        return string.Concat(Engine.Log.GroupBy(l => l).Select(g => g.Key + (g.Count() > 1 ? $" (x{g.Count()})" : "") + "\n")) + Status();
+        return string.Concat(Counted(Engine.Log).Select(l => l + "\n")) + Status();
     }
 
     /// <summary>
@@ -91,11 +92,16 @@ public static class Program
             status += $" | enemies:{string.Concat(enemies.Select(e => $" {e.GetType().Name} ({e.transform.position.x:0.0}, {e.transform.position.y:0.0})"))} | spawnTime {m.enemySpawner.spawnTime}";
         }
         status += $" | on: {string.Join(", ", Scenes.Panels.Where(p => p != null && p.activeSelf).Select(p => p.name))}";
-        status += $" | sounds: {string.Join(", ", Engine.Played.GroupBy(s => s).Select(g => g.Key + (g.Count() > 1 ? $" x{g.Count()}" : "")))}";
+        status += $" | sounds: {string.Join(", ", Counted(Engine.Played))}";
         Engine.Played.Clear();
         Engine.Log.Clear();
         return status;
     }
+
+    /// <summary>
+    /// Each line once, with how many times it came when more than once.
+    /// </summary>
+    static IEnumerable<string> Counted(List<string> lines) => lines.GroupBy(l => l).Select(g => g.Key + (g.Count() > 1 ? $" x{g.Count()}" : ""));
 
     static string Bar(UnityEngine.UI.Slider slider) => $"{slider.value:0.0}/{slider.maxValue:0.#}";
 }

@@ -79,6 +79,7 @@ public class EnergyGenerator : MonoBehaviour
         else
         {
             isRegen = false;
+            regenTimer = regenMaxWaitSec;
         }
 
     }

@@ -33,8 +33,7 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-       // Checked every frame, so the win canvas is activated each frame once all transformers
-       // qualify.
+       // Checked every frame; the win is shown once, as it removes the player.
        PlayerWin();   
        GreenEnergyGone();
     }
@@ -77,7 +76,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        if (isAllTrans)
+        if (isAllTrans && player != null)
         {
             winGameCanvas.SetActive(true);
             Destroy(player.gameObject);

@@ -62,7 +62,10 @@ public class PlayerController : MonoBehaviour
         // and the player is not full.
         if (Input.GetKey(KeyCode.LeftShift) && inGenerator && energyGenerator.blueEnergySlider.value > 0 && !energyGenerator.cantUse && playerEnergies.blueEnergySlider.value < playerEnergies.blueEnergySlider.maxValue)
         {
-            AudioManager.instance.Play("Absorb");
+            if (!energyGenerator.isSuck)
+            {
+                AudioManager.instance.Play("Absorb");
+            }
             // Stops the generator's regeneration while drawing.
             energyGenerator.isSuck = true;
             playerEnergies.blueEnergySlider.value += increaseAmount * Time.deltaTime;

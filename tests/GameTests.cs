@@ -5,8 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Program;
 
-// One test a job of ../shared/JOBS.md, played through the start's scenes and input lines.
-public class JobTests
+// Plays each part of the game through the start's scenes and input lines.
+public class GameTests
 {
     static T One<T>() => Engine.All<T>().Single();
     static Transformer[] Transformers => One<GameManager>().transformers;
